@@ -1,0 +1,136 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// One per enemy type. In range, it stops walking, fires once, plays "hit" and aims the gun. Out of
+/// range, it restores the walking pose.
+/// </summary>
+public class EnemyAttack20 : MonoBehaviour {
+
+	public GameObject hero;
+
+	public GameObject gun;
+	public GameObject pistol;
+	public GameObject look;
+
+	private Animation anim;
+
+	/// <summary>
+	/// Static, so every EnemyAttack20 shares one latch. While it is true, no instance fires again.
+	/// This class never clears it.
+	/// </summary>
+	public static bool bulletnew;
+
+	public static bool isEnemyStopped;
+	public AudioClip enemyfiresound;
+
+	private float speed = 2.0f;
+
+	// Use this for initialization
+	void Start () {
+
+		bulletnew = false;
+		isEnemyStopped = false;
+	}
+
+	/// <summary>
+	/// Static, so all instances share one distance. It holds whichever hero distance was computed
+	/// last.
+	/// </summary>
+	private static float distance = 0;
+	
+	// Update is called once per frame
+	void Update ()
+	{
+
+
+		// If there is no hero, the previous distance is kept, starting from 0, which counts as in
+		// range.
+		if (hero)
+		{
+			distance = 	Vector3.Distance (hero.transform.position, transform.position);
+		}
+
+		// This runs every frame while the flag is set, so several walkAgain coroutines can be
+		// pending at once.
+		if (fireController1.isReacting)
+		{
+			StartCoroutine ("walkAgain");
+		}
+
+		if (distance <= 25) {
+
+			if (!bulletnew)
+			{
+				bulletnew = true;
+
+				if (transform.tag == "Enemy" ) 
+				{
+
+					EnemyFireController20.isBulletFired = true;
+
+					isEnemyStopped = true;
+
+					GetComponent<AudioSource>().clip = enemyfiresound;
+					GetComponent<AudioSource>().PlayOneShot(enemyfiresound);
+
+					transform.GetComponent<charterscript3>().enabled = false;
+
+					// The pistol's grip pose while shooting. The else branch restores the walking
+					// pose.
+					pistol.transform.localPosition = new Vector3(0.00036f, 0.00064f, 0.00178f);
+					pistol.transform.localEulerAngles = new Vector3(-60.59177f,79.51473f,-57.75601f);
+
+					transform.GetComponent<Animator>().Play ("hit");
+
+					// Only the yaw of look is copied, so the gun stays level.
+					gun.transform.eulerAngles = new Vector3 (0, look.transform.eulerAngles.y, 0);
+
+				}
+			}
+
+		} else {
+
+			EnemyFireController20.isBulletFired = false;
+
+			// This guard makes the resume steps run once per exit from range, not every frame.
+			if (isEnemyStopped)
+			{
+
+				isEnemyStopped = false;
+
+				transform.GetComponent<charterscript3>().enabled = true;
+
+				pistol.transform.localPosition = new Vector3(-0.086f, -0.00004f, 0.00087f);
+				pistol.transform.localEulerAngles = new Vector3(-55.63068f,100.1741f,-21.59973f);
+
+				transform.GetComponent<Animator>().Play ("walk");
+
+
+			}
+
+		}
+	
+	}
+
+	void OnDestroy()
+	{
+	}
+
+	IEnumerator walkAgain()
+	{
+		yield return new WaitForSeconds (1.0f);
+
+		// If the enemy is still stopped, the reaction flag is left set, so the next frame retries.
+		if (transform.GetComponent<charterscript3> ().enabled == true) {
+			transform.GetComponent<Animator> ().Play ("walk");
+
+			fireController1.isReacting = false;
+		}
+	}
+
+
+
+
+
+}

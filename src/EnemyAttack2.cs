@@ -67,7 +67,7 @@ public class EnemyAttack2 : MonoBehaviour {
 				if (transform.tag == "Enemy" ) 
 				{
 
-					EnemyFireController2.isBulletFired = true;
+					EnemyFireController.isBulletFired = true;
 
 				isEnemyStopped = true;
 
@@ -93,7 +93,7 @@ public class EnemyAttack2 : MonoBehaviour {
 
 		} else {
 
-			EnemyFireController2.isBulletFired = false;
+			EnemyFireController.isBulletFired = false;
 
 			// This guard makes the resume steps run once per exit from range, not every frame.
 			if (isEnemyStopped)

@@ -67,7 +67,7 @@ public class EnemyFireController : MonoBehaviour {
 
 		// Moves at most 2 units per frame and never overshoots the hero's position.
 		if(bullet)
-		bullet.transform.position = Vector3.MoveTowards (bullet.transform.position, GetComponent<EnemyAttack>().hero.transform.position, 2.0f);
+		bullet.transform.position = Vector3.MoveTowards (bullet.transform.position, GetComponent<EnemyAttack2>().hero.transform.position, 2.0f);
 
 	}
 
@@ -86,7 +86,7 @@ public class EnemyFireController : MonoBehaviour {
 			StartCoroutine ("againidle");
 
 			 // Repeated hits keep subtracting, and no lower bound is applied here.
-			 TimeController1.playerMinHealt -= 0.02f;
+			 TimeController.playerMinHealt -= 0.02f;
 			 chunks = Instantiate (effect, transform.position, transform.rotation) as GameObject;
 		
 		}
@@ -99,7 +99,7 @@ public class EnemyFireController : MonoBehaviour {
 		yield return new WaitForSeconds(0.8f);
 		nc.GetComponent<Animator> ().Play ("idle2");
 		yield return new WaitForSeconds(2.0f);
-		EnemyAttack.bulletnew = false;
+		EnemyAttack2.bulletnew = false;
 	}
 
 	IEnumerator againidle()

@@ -164,8 +164,8 @@ public class destroyOnCollision : MonoBehaviour {
 			// 0 first so the next boss starts again from the first stage.
 			if(fireController1.BossLifeCount == 12){
 				fireController1.BossLifeCount = 0;
-				TimeController1.enemyCounter++;
-				HeroController1.KilledEnemyCount++;
+				TimeController.enemyCounter++;
+				HeroController.KilledEnemyCount++;
 				// Hiding the first child hides every stage piece under it.
 				col.transform.GetChild(0).gameObject.SetActive(false);
 				col.gameObject.GetComponent<MapMarker>().isActive=false;
@@ -284,8 +284,8 @@ public class destroyOnCollision : MonoBehaviour {
 			// Reset happens before the kill work so the next Enemy2 starts at stage one.
 			if(fireController1.enemy2LifeCount == 9){
 				fireController1.enemy2LifeCount = 0;
-				TimeController1.enemyCounter++;
-				HeroController1.KilledEnemyCount++;
+				TimeController.enemyCounter++;
+				HeroController.KilledEnemyCount++;
 				col.transform.GetChild(0).gameObject.SetActive(false);
 				col.gameObject.GetComponent<MapMarker>().isActive=false;
 				col.gameObject.GetComponent<BoxCollider>().enabled=false;
@@ -361,8 +361,8 @@ public class destroyOnCollision : MonoBehaviour {
 		
 			if(fireController1.enemyLifeCount == 6){
 				fireController1.enemyLifeCount = 0;
-				TimeController1.enemyCounter++;
-				HeroController1.KilledEnemyCount++;
+				TimeController.enemyCounter++;
+				HeroController.KilledEnemyCount++;
 				col.transform.GetChild(0).gameObject.SetActive(false);
 				col.gameObject.GetComponent<MapMarker>().isActive=false;
 				col.gameObject.GetComponent<BoxCollider>().enabled=false;

@@ -76,6 +76,16 @@ public class fireController1 : MonoBehaviour {
 	}  
 	
 	/// <summary>
+	/// The fire button: requests one round and clears firecon 0.1 s later.
+	/// </summary>
+	public void Btn_Fire()
+	{
+		firecon = true;
+		isBulletFired = true;
+		StartCoroutine ("firestart");
+	}
+
+	/// <summary>
 	/// The 1.5 s delay lets death effects play before the object is removed.
 	/// </summary>
 	IEnumerator enemydie(GameObject oj)

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The hero's radar, which lvlStartlvl2 turns on with the controls.
+/// </summary>
+public class RadarSystem : MapCanvasController {
+}

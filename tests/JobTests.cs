@@ -332,6 +332,10 @@ public class JobTests
 		Do ("enter incube");
 		Assert.False (L.c2.activeSelf);
 		Assert.True (L.raycube.activeSelf);
+		Assert.Equal (L.hero.transform.position + new Vector3 (0, 2, -3), L.rig.transform.position);
+		Do ("enter outcube");
+		Assert.False (L.raycube.activeSelf);
+		Assert.Equal (L.hero.transform.position + new Vector3 (0, 4, -8), L.rig.transform.position);
 		Do ("enter heli");
 		Assert.True (L.vehicle == null);
 		Assert.False (L.successDialog.activeSelf);
@@ -368,6 +372,7 @@ public class JobTests
 		Assert.Equal (new Vector3 (0, 1, 5.5f), destroyOnCollision.targetPoint);
 		Assert.Single (L.gun.GetComponent<AudioSource> ().played);
 		Program.Step ();
+		Assert.Equal (1, Count ("Missile"));
 		Transform stages = zombie.transform.GetChild (0);
 		Assert.Equal ("Spent", stages.GetChild (0).GetComponent<MeshRenderer> ().material.name);
 		Assert.Null (stages.GetChild (1).GetComponent<MeshRenderer> ().material);
@@ -422,6 +427,14 @@ public class JobTests
 		Assert.True (gunman.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("walk"));
 		Wait (0.5f);
 		Assert.True (gunman.transform.position.x < 23.5f);
+
+		TimeController.playerMinHealt = 1;
+		gunman.SendMessage ("OnTriggerEnter", L.hero.GetComponent<Collider> ());
+		Assert.Equal (0.98f, TimeController.playerMinHealt, 4);
+		Assert.True (L.hero.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("react"));
+		Assert.False (L.aim.GetComponent<LineRenderer> ().enabled || L.aim.GetComponent<TargetDefiner1> ().enabled);
+		Wait (0.2f);
+		Assert.True (L.aim.GetComponent<LineRenderer> ().enabled && L.aim.GetComponent<TargetDefiner1> ().enabled);
 	}
 
 	[Fact]

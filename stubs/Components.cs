@@ -76,7 +76,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool isPlaying;
 
 		/// <summary>Every clip this source played, in order.</summary>
 		public List<AudioClip> played = new List<AudioClip> ();
@@ -90,13 +89,12 @@ namespace UnityEngine
 
 		public void PlayOneShot (AudioClip clip) => played.Add (clip);
 
-		public void Play ()
-		{
-			played.Add (clip);
-			isPlaying = true;
-		}
+		public void Play () => played.Add (clip);
 
-		public void Stop () => isPlaying = false;
+		/// <summary>Nothing sounds here, so there is nothing to stop.</summary>
+		public void Stop ()
+		{
+		}
 	}
 
 	public class Material : Object
@@ -158,16 +156,15 @@ namespace UnityEngine
 	{
 	}
 
-	/// <summary>Forces change the velocity (as one 0.02 s physics step would); the loop moves
-	/// the body by it. There is no gravity and nothing to collide with.</summary>
+	/// <summary>Forces change the velocity of a body of mass 1, as one 0.02 s physics step would;
+	/// the loop moves the body by it. There is no gravity and nothing to collide with.</summary>
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1;
 
 		public void AddForce (Vector3 force)
 		{
-			velocity += force * 0.02f / mass;
+			velocity += force * 0.02f;
 		}
 
 		/// <summary>Pushes away from the explosion, less with distance, nothing past the radius;

@@ -22,13 +22,6 @@ namespace UnityEngine
 		internal static double now;
 		internal static int frameCount;
 
-		/// <summary>Runs the frames of that many seconds, at 60 a second.</summary>
-		public static void Run (float seconds)
-		{
-			for (int i = (int)Math.Round (seconds / FrameTime); i > 0; i--)
-				Frame ();
-		}
-
 		public static void Frame ()
 		{
 			frameCount++;
@@ -51,12 +44,11 @@ namespace UnityEngine
 				timer.action ();
 			}
 			foreach (GameObject go in Scene ())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray ())
-						(c as AI.NavMeshAgent)?.Move ();
-			foreach (GameObject go in Scene ())
-				if (go.activeInHierarchy && go.GetComponent<Rigidbody> () is Rigidbody body)
-					go.transform.position += body.velocity * Time.deltaTime;
+				if (go.activeInHierarchy) {
+					go.GetComponent<AI.NavMeshAgent> ()?.Move ();
+					if (go.GetComponent<Rigidbody> () is Rigidbody body)
+						go.transform.position += body.velocity * Time.deltaTime;
+				}
 			Input.buttonDown = false;
 			foreach (GameObject go in objects.FindAll (o => o.destroyed))
 				go.transform.parent?.children.Remove (go.transform);
@@ -216,14 +208,12 @@ namespace UnityEngine
 		/// until the next frame.</summary>
 		internal void Step ()
 		{
-			Engine.Guard (() => {
+			bool more = false;
+			Engine.Guard (() => more = body.MoveNext ());
+			if (!more)
 				done = true;
-				if (body.MoveNext ()) {
-					done = false;
-					frame = Engine.frameCount;
-					resumeAt = Engine.now + (body.Current is WaitForSeconds w ? w.seconds : 0);
-				}
-			});
+			frame = Engine.frameCount;
+			resumeAt = Engine.now + (body.Current is WaitForSeconds w ? w.seconds : 0);
 		}
 	}
 
@@ -241,7 +231,6 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1;
 		public static float deltaTime { get; internal set; }
-		public static float time => (float)Engine.now;
 	}
 
 	public static class Input
@@ -281,17 +270,16 @@ namespace UnityEngine
 	{
 		/// <summary>Where the log goes; nowhere unless the host sets it.</summary>
 		public static Action<string> output;
-		public static int errorCount;
 
 		public static void Log (object message)
 		{
 			output?.Invoke (message?.ToString ());
 		}
 
+		/// <summary>Errors always reach the standard error stream.</summary>
 		public static void LogError (object message)
 		{
-			errorCount++;
-			Log (message);
+			Console.Error.WriteLine (message);
 		}
 	}
 

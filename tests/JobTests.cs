@@ -278,11 +278,14 @@ public class JobTests
 		Assert.Equal (10, L.hero.transform.position.y, 3);
 		for (int i = 0; i < 8; i++)
 			Assert.Equal (i == 6, L.btns.transform.GetChild (i).gameObject.activeSelf);
+		GameObject cashbar = L.hero.GetComponent<HeroController> ().cashbar;
+		Assert.True (cashbar.activeSelf);
 		L.rig.GetComponent<CameraFollow> ().follow = false;
 		Do ("touch ground");
 		Assert.False (HeroController.isFlying);
 		for (int i = 0; i < 8; i++)
 			Assert.Equal (i != 6, L.btns.transform.GetChild (i).gameObject.activeSelf);
+		Assert.False (cashbar.activeSelf);
 		Assert.True (L.rig.GetComponent<CameraFollow> ().follow);
 		Assert.True (L.hero.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("idle"));
 	}
@@ -467,9 +470,9 @@ public class JobTests
 	}
 
 	[Fact]
-	public void CloseFightEnemyStrikesBackInLevelEight ()
+	public void CloseFightEnemyStrikesBackInLevelThree ()
 	{
-		Load (8);
+		Load (3);
 		Image bar = Object.FindObjectsOfType<bar2> ().Single ().bar;
 		Do ("touch thug", "wait 0.5");
 		Assert.True (bar2.playerHealth);

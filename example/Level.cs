@@ -141,13 +141,7 @@ public class Level
 		for (int i = 0; i < 4; i++)
 			Make ("Part" + i, body);
 
-		// The level script and the main camera's other parts, in their inspector order.
-		var fields = new Dictionary<string, object> {
-			{ "hero", null }, { "buttons", btns }, { "joyssticks", joysticks }, { "MD", MD }, { "timebg", timebg }, { "target", target },
-			{ "lifebg", lifebg }, { "pause", pause }, { "map", map }, { "mainCamera2", rig }, { "maincamera", camera }, { "enemyFake", enemyFake },
-			{ "blastparticles", Engine.Prefab (Make ("Blast")) }, { "newposition", house }, { "newposition2", witness },
-			{ "carcontrols", carcontrols }, { "carcamera", carcamera }, { "enemy1", enemy1 }, { "enemy2", enemy2 }
-		};
+		// The main camera's parts, in their inspector order.
 		MonoBehaviour levelScript = script == "lvlStart1" ? camera.AddComponent<lvlStart1> () : script == "lvlStart2" ? camera.AddComponent<lvlStart2> () : camera.AddComponent<lvlStart> ();
 		GameDialogs dialogs = camera.AddComponent<GameDialogs> ();
 		dialogs.successDialog = successDialog;
@@ -170,7 +164,13 @@ public class Level
 		missions.clip = clip;
 
 		hero = Make ("Hero", null, 0, 0, 0, "Player");
-		fields ["hero"] = hero;
+		// The level script's inspector fields.
+		var fields = new Dictionary<string, object> {
+			{ "hero", hero }, { "buttons", btns }, { "joyssticks", joysticks }, { "MD", MD }, { "timebg", timebg }, { "target", target },
+			{ "lifebg", lifebg }, { "pause", pause }, { "map", map }, { "mainCamera2", rig }, { "maincamera", camera }, { "enemyFake", enemyFake },
+			{ "blastparticles", Engine.Prefab (Make ("Blast")) }, { "newposition", house }, { "newposition2", witness },
+			{ "carcontrols", carcontrols }, { "carcamera", carcamera }, { "enemy1", enemy1 }, { "enemy2", enemy2 }
+		};
 		foreach (var field in fields)
 			Set (levelScript, field.Key, field.Value);
 		hero.AddComponent<Animator> ().tags = new Dictionary<string, string> { { "punch", "Action" }, { "attack1", "Action" }, { "attack2", "Action" }, { "attack4", "Action" }, { "Fly", "Action" } };

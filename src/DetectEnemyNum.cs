@@ -19,8 +19,12 @@ public class DetectEnemyNum : MonoBehaviour {
 	void Update () {
 		float nearest = float.MaxValue;
 		for (int i = 0; i < detector.Enemies.Length; i++) {
-			if (detector.Enemies [i] && Vector3.Distance (detector.Enemies [i].transform.position, transform.position) < nearest) {
-				nearest = Vector3.Distance (detector.Enemies [i].transform.position, transform.position);
+			if (!detector.Enemies [i]) {
+				continue;
+			}
+			float distance = Vector3.Distance (detector.Enemies [i].transform.position, transform.position);
+			if (distance < nearest) {
+				nearest = distance;
 				enemyTag = i + 1;
 			}
 		}

@@ -370,6 +370,7 @@ public class JobTests
 	{
 		Load (4);
 		GameObject zombie = Zombie (0, 6, true);
+		TimeController.enemyCounter = 0;
 		Do ("Btn_Fire");
 		Assert.Equal (1, Count ("Missile"));
 		Assert.Equal (new Vector3 (0, 1, 5.5f), destroyOnCollision.targetPoint);
@@ -386,6 +387,7 @@ public class JobTests
 		for (int i = 0; i < 5; i++)
 			Do ("Btn_Fire", "wait 0.1");
 		Assert.Equal (1, HeroController.KilledEnemyCount);
+		Assert.Equal (1, TimeController.enemyCounter);
 		Assert.Equal (0, fireController1.enemyLifeCount);
 		Assert.False (stages.gameObject.activeSelf || zombie.GetComponent<MapMarker> ().isActive);
 		Assert.False (zombie.GetComponent<BoxCollider> ().enabled || zombie.GetComponent<NavMeshAgent> ().enabled);

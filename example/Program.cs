@@ -107,11 +107,13 @@ public static class Program
 	{
 		Engine.Frame ();
 		foreach (destroyOnCollision missile in Object.FindObjectsOfType<destroyOnCollision> ())
-			foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider> ())
-				if (box.enabled && !box.isTrigger && !landed.Contains (missile.gameObject) && Within (missile.transform.position, box)) {
-					landed.Add (missile.gameObject);
-					missile.SendMessage ("OnCollisionEnter", new Collision (box), SendMessageOptions.DontRequireReceiver);
-				}
+			if (!landed.Contains (missile.gameObject))
+				foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider> ())
+					if (box.enabled && !box.isTrigger && Within (missile.transform.position, box)) {
+						landed.Add (missile.gameObject);
+						missile.SendMessage ("OnCollisionEnter", new Collision (box), SendMessageOptions.DontRequireReceiver);
+						break;
+					}
 		if (Application.levelToLoad >= 0)
 			Load (Application.levelToLoad, "lvlStart");
 	}

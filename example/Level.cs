@@ -11,7 +11,7 @@ public class Level
 {
 	public GameObject camera, rig, hero, map, zombie, gunman, detector, thug;
 	GameObject sparks, enemyMissile;
-	public GameObject MD, successDialog, failedDialog, btns, bscreen, c2, raycube, vehicle, door, brokenDoor;
+	public GameObject MD, successDialog, failedDialog, btns, bscreen, c2, raycube, vehicle, door, brokenDoor, things;
 	public GameObject rightpunch, leftpunch, rightkick, leftkick, aim, eyeLasers, gun;
 	public Text missionText, kills;
 
@@ -80,8 +80,13 @@ public class Level
 		for (int i = 0; i < pieces; i++)
 			Make ("Stage" + (i + 1), stages).AddComponent<MeshRenderer> ();
 		Add<AudioSource> (Make ("Voice", enemy), false);
-		enemy.AddComponent<MapMarker> ().icon = Make ("Icon", enemy).AddComponent<Image> ();
+		Marker (enemy);
 		return enemy;
+	}
+
+	static void Marker (GameObject go)
+	{
+		go.AddComponent<MapMarker> ().icon = Make ("Icon", go).AddComponent<Image> ();
 	}
 
 	void BuildLevel (string script)
@@ -142,7 +147,8 @@ public class Level
 			Make ("Part" + i, body);
 
 		// The main camera's parts, in their inspector order.
-		MonoBehaviour levelScript = script == "lvlStart1" ? camera.AddComponent<lvlStart1> () : script == "lvlStart2" ? camera.AddComponent<lvlStart2> () : camera.AddComponent<lvlStart> ();
+		MonoBehaviour levelScript = script == "lvlStart1" ? camera.AddComponent<lvlStart1> () : script == "lvlStart2" ? camera.AddComponent<lvlStart2> ()
+			: script == "lvlStartlvl2" ? camera.AddComponent<lvlStartlvl2> () : camera.AddComponent<lvlStart> ();
 		GameDialogs dialogs = camera.AddComponent<GameDialogs> ();
 		dialogs.successDialog = successDialog;
 		dialogs.failedDialog = failedDialog;
@@ -171,13 +177,31 @@ public class Level
 			{ "blastparticles", Engine.Prefab (Make ("Blast")) }, { "newposition", house }, { "newposition2", witness },
 			{ "carcontrols", carcontrols }, { "carcamera", carcamera }, { "enemy1", enemy1 }, { "enemy2", enemy2 }
 		};
+		if (levelScript is lvlStartlvl2) {
+			// The intro: a turning camera cube, its start pose, the hero's cube, the actors shown
+			// and the controls and Enemy1 hidden.
+			GameObject cube = Make ("CameraCube", null, 0, 10), start = Make ("CameraStart", null, 0, 10, -30);
+			cube.AddComponent<rotationCam> ();
+			start.transform.eulerAngles = new Vector3 (0, 45, 0);
+			foreach (var (field, value) in new (string, object)[] { ("cameraCube", cube), ("cameracube2", start), ("heroCube3", Make ("HeroCube", null, 0, 2, -4)),
+				("joystick", joysticks), ("punchbtn", btns.transform.GetChild (0).gameObject), ("kickbtn", btns.transform.GetChild (2).gameObject),
+				("Enemy1", Make ("Enemy1", null, 10, 0, 10, "Untagged", false)), ("time", 2f) })
+				fields [field] = value;
+			foreach (string actor in new [] { "Gangster1", "InnocentMurga", "innocentmurga2", "fake5", "fake6" })
+				fields [actor] = Make (actor, null, 8, 0, 12);
+			joysticks.SetActive (false);
+			btns.transform.GetChild (0).gameObject.SetActive (false);
+			btns.transform.GetChild (2).gameObject.SetActive (false);
+		}
 		foreach (var field in fields)
-			Set (levelScript, field.Key, field.Value);
+			if (levelScript.GetType ().GetField (field.Key) != null)
+				Set (levelScript, field.Key, field.Value);
 		hero.AddComponent<Animator> ().tags = new Dictionary<string, string> { { "punch", "Action" }, { "attack1", "Action" }, { "attack2", "Action" }, { "attack4", "Action" }, { "Fly", "Action" } };
 		hero.AddComponent<Animation> ();
 		hero.AddComponent<CapsuleCollider> ();
 		hero.AddComponent<CharacterController> ();
 		HeroController hc = hero.AddComponent<HeroController> ();
+		hero.AddComponent<mainscenehero> ();
 		DetectEnemyNum detectEnemy = hero.AddComponent<DetectEnemyNum> ();
 		PlayerDetector playerDetector = hero.AddComponent<PlayerDetector> ();
 		Add<RadarSystem> (hero, false);
@@ -222,21 +246,35 @@ public class Level
 
 		CameraFollow follow = rig.AddComponent<CameraFollow> ();
 		follow.target = hero.transform;
+		// The intro's rig holds until f_herostart.
+		follow.follow = !(levelScript is lvlStartlvl2);
 
 		// Story triggers, contacts and the door.
 		raycube = Make ("RayCube", null, 0, 0, 0, "Untagged", false);
 		vehicle = Make ("Helicopter", null, 30, 0, 32);
+		Marker (vehicle);
 		foreach (var (name, tag, x, z) in new [] { ("Helipad", "heli", 30f, 30f), ("LifeBox", "lifebox", -30f, 30f), ("InCube", "incube", 30f, -30f), ("OutCube", "outcube", -30f, -30f) })
 			Box (Make (name, null, x, 0, z, tag), true);
+		string[] story = { "shop", "thiefcar", "finaldesti", "cube", "wood2", "male1", "Video", "w2", "wd1", "axe", "Gun" };
+		for (int i = 0; i < story.Length; i++)
+			Box (Make ("Story " + story [i], null, -50 + 10 * i, 0, 60, story [i]), true);
 		foreach (var (name, tag, x, z) in new [] { ("Cash", "Cash", 5f, -5f), ("Traffic", "traffic", -40f, 0f), ("Chair", "chair", 5f, 5f), ("Ground", "ground", 0f, -60f) })
 			Box (Make (name, null, x, 0, z, tag)).gameObject.AddComponent<AudioSource> ();
 		GameObject traffic = GameObject.FindWithTag ("traffic");
 		traffic.AddComponent<CharterScript> ().points = new [] { Make ("Road1", null, -40, 0, 20).transform, Make ("Road2", null, -40, 0, -20).transform };
+		for (int i = 0; i < 4; i++)
+			Make ("Wheel" + (i + 1), traffic, i % 2 == 0 ? -0.5f : 0.5f, 0.3f, i < 2 ? 0.7f : -0.7f).AddComponent<tyrerotate> ();
+		Make ("Fan", null, -10, 3, 40).AddComponent<fanrotate> ();
+		Make ("Fan1", null, 10, 3, 40).AddComponent<fanrotate1> ();
+		things = Make ("Crate", null, -5, 0, 5, "things");
+		Box (things);
+		things.AddComponent<Rigidbody> ();
 		door = Make ("Door", null, 0, 0, 20, "door");
 		Box (door);
 		brokenDoor = Make ("BrokenDoor", null, 0, 0, 20, "Untagged", false);
 		brokenDoor.AddComponent<Rigidbody> ();
 		brokenDoor.AddComponent<doordamge> ().door = Engine.Prefab (Make ("DoorPieces"));
+		Box (Make ("DoorFrame", null, 0, 0, 20.5f, "door"), true);
 
 		gunman = Gunman (2, 40);
 
@@ -264,6 +302,37 @@ public class Level
 		hc.doordamge = brokenDoor;
 		hc.realdoor = door;
 		hc.bscreen = bscreen;
+
+		// The story sequences' actors: blank placeholders with the parts that they use.
+		hc.carcamera = Make ("CarCamera", null, -20, 4, 52);
+		hc.carcamera.AddComponent<CameraFollow> ().target = hero.transform;
+		GameObject car = Make ("Car", hc.carcamera);
+		car.AddComponent<MeshRenderer> ();
+		Marker (car);
+		hc.suitedman = Make ("SuitedMan", null, -50, 0, 62);
+		hc.suitedman.AddComponent<Animation> ();
+		hc.gard = Make ("Guard", null, 10, 0, 62);
+		hc.gard.AddComponent<Animator> ();
+		hc.c1 = Make ("C1", canvas, 0, 0, 0, "Untagged", false);
+		hc.life = lifebg;
+		hc.paused = pause;
+		hc.Vcam = Make ("VideoCamera", null, 10, 3, 55, "Untagged", false);
+		hc.pcam = Make ("PlayerCamera");
+		hc.cube = GameObject.FindWithTag ("cube");
+		hc.hummercar = Make ("Hummer", null, -10, 0, 70);
+		Box (hc.hummercar, true);
+		Marker (hc.hummercar);
+		foreach (var (field, active) in new [] { ("dummycarnew", false), ("dummyredcar", true), ("newhummer", false), ("newperson", false), ("ambulance", true), ("policecar1", false), ("gunpick", false), ("gunleft", true) })
+			Set (hc, field, Make (field, null, 0, 0, 70, "Untagged", active));
+		for (int i = 1; i <= 4; i++) {
+			GameObject boy = Make ("Boy" + i, null, 2 * i, 0, 65);
+			boy.AddComponent<Animator> ();
+			Add<CharterScript> (boy, false).points = new [] { Make ("Run1", null, 2 * i, 0, 80).transform, Make ("Run2", null, 2 * i, 0, 65).transform };
+			Set (hc, "boy" + i, boy);
+		}
+		Marker (hc.boy1);
+		// The intro shows the hero.
+		hero.SetActive (!(levelScript is lvlStartlvl2));
 	}
 
 	/// <summary>A gunman of type n, which walks its patrol from x toward the hero: EnemyAttackn

@@ -16,6 +16,7 @@ public static class Program
 	const float Reach = 2f;
 	public static Level level;
 	static readonly HashSet<GameObject> landed = new HashSet<GameObject> ();
+	static readonly HashSet<(Rigidbody, BoxCollider)> within = new HashSet<(Rigidbody, BoxCollider)> ();
 	static Collider inside;
 
 	public static int Main (string[] args)
@@ -32,6 +33,7 @@ public static class Program
 	{
 		level = Level.Load (index, script);
 		landed.Clear ();
+		within.Clear ();
 		inside = null;
 		Step ();
 	}
@@ -101,19 +103,30 @@ public static class Program
 		}
 	}
 
-	/// <summary>One frame; then a missile that reached a box collider touches it, and a level that
-	/// a script asked for is loaded.</summary>
+	/// <summary>One frame; then a missile that reached a box collider touches it, a body with a
+	/// Rigidbody that came within a trigger box enters it, and a level that a script asked for is
+	/// loaded.</summary>
 	public static void Step ()
 	{
 		Engine.Frame ();
+		BoxCollider[] boxes = Object.FindObjectsOfType<BoxCollider> ();
 		foreach (destroyOnCollision missile in Object.FindObjectsOfType<destroyOnCollision> ())
 			if (!landed.Contains (missile.gameObject))
-				foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider> ())
+				foreach (BoxCollider box in boxes)
 					if (box.enabled && !box.isTrigger && Within (missile.transform.position, box)) {
 						landed.Add (missile.gameObject);
 						missile.SendMessage ("OnCollisionEnter", new Collision (box), SendMessageOptions.DontRequireReceiver);
 						break;
 					}
+		foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody> ())
+			foreach (BoxCollider box in boxes)
+				if (!box.enabled || !box.isTrigger || !Within (body.transform.position, box))
+					within.Remove ((body, box));
+				else if (within.Add ((body, box))) {
+					body.SendMessage ("OnTriggerEnter", box, SendMessageOptions.DontRequireReceiver);
+					if (body.GetComponent<Collider> () is Collider collider)
+						box.SendMessage ("OnTriggerEnter", collider, SendMessageOptions.DontRequireReceiver);
+				}
 		if (Application.levelToLoad >= 0)
 			Load (Application.levelToLoad, "lvlStart");
 	}

@@ -31,6 +31,8 @@ public class JobTests
 
 	internal static int Count (string name) => Object.FindObjectsOfType<Transform> ().Count (t => t.name == name);
 
+	internal static Transform Named (string name) => Object.FindObjectsOfType<Transform> ().First (t => t.name == name);
+
 	/// <summary>A zombie from the level's prefab at (x, 0, z); a still one does not walk.</summary>
 	internal static GameObject Zombie (float x, float z, bool still = false)
 	{
@@ -120,38 +122,22 @@ public class JobTests
 	[InlineData (7, false)]
 	public void IntroCameraGlidesToTheHeroThenHandsOver (int index, bool enemy1)
 	{
-		Load (index);
-		GameObject cube = new GameObject ("CameraCube"), start = new GameObject ("CameraStart"), heroCube = new GameObject ("HeroCube");
-		cube.AddComponent<rotationCam> ();
-		start.transform.position = new Vector3 (0, 10, -30);
-		start.transform.eulerAngles = new Vector3 (0, 45, 0);
-		heroCube.transform.position = new Vector3 (0, 2, -4);
-		L.rig.GetComponent<CameraFollow> ().follow = false;
-		L.hero.SetActive (false);
-		var intro = new GameObject ("Intro").AddComponent<lvlStartlvl2> ();
-		intro.mainCamera2 = L.rig;
-		intro.hero = L.hero;
-		intro.cameraCube = cube;
-		intro.cameracube2 = start;
-		intro.heroCube3 = heroCube;
-		intro.time = 2;
-		intro.joystick = intro.punchbtn = intro.kickbtn = new GameObject ("Control");
-		intro.joystick.SetActive (false);
-		intro.Gangster1 = intro.InnocentMurga = intro.innocentmurga2 = intro.fake5 = intro.fake6 = new GameObject ("Actor");
-		intro.Enemy1 = new GameObject ("Enemy1");
-		intro.Enemy1.SetActive (false);
+		Load (index, "lvlStartlvl2");
+		lvlStartlvl2 intro = L.camera.GetComponent<lvlStartlvl2> ();
+		GameObject cube = intro.cameraCube, heroCube = intro.heroCube3;
+		Assert.False (L.hero.activeSelf);
 		Wait (0.05f);
 		Assert.False (cube.GetComponent<rotationCam> ().enabled);
 		Assert.Equal (45, cube.transform.eulerAngles.y);
 		Assert.True (L.hero.activeSelf);
 		Wait (1);
 		Assert.InRange (cube.transform.position.z, -30 + 9, -30 + 11);
-		Assert.False (intro.joystick.activeSelf || L.hero.GetComponent<RadarSystem> ().enabled);
+		Assert.False (intro.joystick.activeSelf || intro.kickbtn.activeSelf || L.hero.GetComponent<RadarSystem> ().enabled || L.rig.GetComponent<CameraFollow> ().follow);
 		Wait (2);
 		Assert.Equal (heroCube.transform.position, cube.transform.position);
-		Assert.True (intro.joystick.activeSelf && L.hero.GetComponent<RadarSystem> ().enabled);
+		Assert.True (intro.joystick.activeSelf && intro.punchbtn.activeSelf && intro.kickbtn.activeSelf && L.hero.GetComponent<RadarSystem> ().enabled);
 		Assert.True (L.rig.GetComponent<CameraFollow> ().follow);
-		Assert.False (intro.Gangster1.activeSelf);
+		Assert.False (intro.Gangster1.activeSelf || intro.InnocentMurga.activeSelf || intro.innocentmurga2.activeSelf || intro.fake5.activeSelf || intro.fake6.activeSelf);
 		Assert.Equal (enemy1, intro.Enemy1.activeSelf);
 	}
 
@@ -329,8 +315,38 @@ public class JobTests
 	[Fact]
 	public void StoryTriggersPlayTheirSequence ()
 	{
+		System.IO.TextWriter stderr = System.Console.Error, errors = new System.IO.StringWriter ();
+		System.Console.SetError (errors);
+		HeroController hc = null;
+		bool Spawning () => L.camera.GetComponent<EnemySpawner> ().enabled;
+		bool Success () => L.successDialog.activeSelf && Time.timeScale == 0;
+		// Each sequence from a freshly loaded level: its tag, how long it plays and how it ends.
+		var sequences = new (string tag, float seconds, System.Func<bool> ended)[] {
+			("thiefcar", 3, Success), ("finaldesti", 4.3f, Success), ("male1", 3, Success), ("w2", 3, Success),
+			("cube", 5, () => Spawning () && hc.joysticks.activeSelf && hc.pcam.activeSelf && !hc.Vcam.activeSelf && !hc.boy1.activeSelf && L.map.GetComponentsInChildren<Image> ().All (i => i.enabled)),
+			("Gun", 1.5f, () => Spawning () && hc.boy1.activeSelf && !hc.boy2.activeSelf && hc.btns.activeSelf),
+			("wd1", 3, () => hc.boy1.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("death") && !hc.boy2.activeSelf),
+			("Video", 6, () => !hc.boy2.activeSelf && !hc.boy3.activeSelf && !hc.boy4.activeSelf),
+			("axe", 2, () => !hc.newperson.activeSelf && !hc.boy1.activeSelf && hc.boy4.activeSelf && hc.gunpick.activeSelf && !hc.gunleft.activeSelf)
+		};
+		foreach (var (tag, seconds, ended) in sequences) {
+			Load (4);
+			hc = L.hero.GetComponent<HeroController> ();
+			Do ("enter " + tag);
+			Wait (seconds - 0.1f);
+			Assert.False (ended (), tag);
+			Wait (0.2f);
+			Assert.True (ended (), tag);
+		}
 		Load (4);
+		hc = L.hero.GetComponent<HeroController> ();
+		Do ("enter wood2");
+		Assert.True (hc.policecar1.activeSelf);
+		Assert.False (hc.ambulance.activeSelf || hc.hummercar.GetComponent<BoxCollider> ().isTrigger || hc.carcamera.transform.GetChild (0).GetComponent<MapMarker> ().isActive);
+		Do ("enter shop");
+		Assert.True (hc.suitedman.GetComponent<Animation> ().IsPlaying ("talking"));
 		Do ("enter lifebox");
+		Assert.True (hc.suitedman.GetComponent<Animation> ().IsPlaying ("idle"));
 		Assert.True (L.c2.activeSelf);
 		Do ("enter incube");
 		Assert.False (L.c2.activeSelf);
@@ -343,8 +359,9 @@ public class JobTests
 		Assert.True (L.vehicle == null);
 		Assert.False (L.successDialog.activeSelf);
 		Wait (0.5f);
-		Assert.True (L.successDialog.activeSelf);
-		Assert.Equal (0, Time.timeScale);
+		Assert.True (Success ());
+		Assert.Equal ("", errors.ToString ());
+		System.Console.SetError (stderr);
 	}
 
 	[Fact]
@@ -352,16 +369,14 @@ public class JobTests
 	{
 		Load (4);
 		Do ("touch door", "punchBtn");
+		Assert.Equal (0, Count ("DoorPieces"));
 		Assert.True (L.brokenDoor.activeSelf);
 		Assert.False (L.door.activeSelf);
 		Assert.True (L.camera.GetComponent<EnemySpawner1> ().enabled);
 		Assert.False (L.camera.GetComponent<EnemySpawner> ().enabled);
 		Wait (3.1f);
 		Assert.InRange (Object.FindObjectsOfType<EnemyController> ().Single ().transform.position.z, 24.5f, 25);
-
-		L.brokenDoor.SendMessage ("OnTriggerEnter", L.door.GetComponent<Collider> ());
 		Assert.Equal (1, Count ("DoorPieces"));
-		Wait (0.5f);
 		Assert.True (L.brokenDoor.transform.position.y > 0.5f);
 	}
 
@@ -418,9 +433,9 @@ public class JobTests
 		Assert.False (gunman.GetComponent<charterscript3> ().enabled);
 		Assert.True (gunman.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("hit"));
 		Assert.Equal ("enemy shot", gunman.GetComponent<AudioSource> ().played.Single ().name);
-		Vector3 shot = Object.FindObjectsOfType<Transform> ().First (t => t.name == "EnemyMissile").position;
+		Vector3 shot = Named ("EnemyMissile").position;
 		Program.Step ();
-		Assert.Equal (2, Vector3.Distance (shot, Object.FindObjectsOfType<Transform> ().First (t => t.name == "EnemyMissile").position), 3);
+		Assert.Equal (2, Vector3.Distance (shot, Named ("EnemyMissile").position), 3);
 		Wait (2.7f);
 		Assert.Single (gunman.GetComponent<AudioSource> ().played);
 		Wait (0.2f);
@@ -517,18 +532,18 @@ public class JobTests
 	public void PropsSpinWalkAndSpawn ()
 	{
 		Load (4);
-		var spinners = new MonoBehaviour[] { new GameObject ("Fan").AddComponent<fanrotate> (), new GameObject ("Wheel").AddComponent<tyrerotate> (), new GameObject ("Fan1").AddComponent<fanrotate1> (), new GameObject ("Wheel1").AddComponent<tyrerotate1> () };
-		Transform traffic = GameObject.FindWithTag ("traffic").transform;
+		Transform traffic = GameObject.FindWithTag ("traffic").transform, fan = Named ("Fan"), fan1 = Named ("Fan1");
 		float start = traffic.position.z;
 		EnemySpawner spawner = L.camera.GetComponent<EnemySpawner> ();
 		spawner.count = 3;
 		spawner.interval = 1;
 		spawner.enabled = true;
 		Wait (0.5f);
-		Assert.Equal (750, spinners [0].transform.localEulerAngles.y, 1);
-		Assert.Equal (750, spinners [1].transform.localEulerAngles.y, 1);
-		Assert.Equal (750, spinners [2].transform.localEulerAngles.z, 1);
-		Assert.Equal (750, spinners [3].transform.localEulerAngles.z, 1);
+		// 1500 degrees a second through the load's frame and half a second.
+		Assert.Equal (775, fan.localEulerAngles.y, 1);
+		Assert.Equal (775, fan1.localEulerAngles.z, 1);
+		for (int i = 0; i < 4; i++)
+			Assert.Equal (775, traffic.GetChild (i).localEulerAngles.y, 1);
 		Assert.Equal (start + 1, traffic.position.z, 3);
 		Assert.Equal (0, traffic.eulerAngles.y);
 		Wait (0.6f);
@@ -537,5 +552,8 @@ public class JobTests
 		Assert.Equal (180, traffic.eulerAngles.y, 3);
 		Assert.InRange (traffic.position.z, 17, 19);
 		Assert.Equal (3, Object.FindObjectsOfType<EnemyController> ().Length);
+
+		Do ("touch things", "wait 0.5");
+		Assert.Equal (2, Vector3.Distance (L.things.transform.position, L.hero.transform.position), 1);
 	}
 }

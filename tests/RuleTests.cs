@@ -151,17 +151,4 @@ public class RuleTests
 		Wait (1.1f);
 		Assert.True (fireController1.isReacting);
 	}
-
-	[Fact]
-	public void HeroPushesThings ()
-	{
-		Load (4);
-		L.hero.AddComponent<mainscenehero> ();
-		GameObject box = new GameObject ("Crate") { tag = "things" };
-		box.transform.position = new Vector3 (0, 0, 5);
-		box.AddComponent<BoxCollider> ();
-		Rigidbody body = box.AddComponent<Rigidbody> ();
-		Do ("touch things");
-		Assert.Equal (new Vector3 (0, 0, 2), body.velocity);
-	}
 }

@@ -181,17 +181,17 @@ public class Level
 			// The intro: a turning camera cube, its start pose, the hero's cube, the actors shown
 			// and the controls and Enemy1 hidden.
 			GameObject cube = Make ("CameraCube", null, 0, 10), start = Make ("CameraStart", null, 0, 10, -30);
+			GameObject punch = btns.transform.GetChild (0).gameObject, kick = btns.transform.GetChild (2).gameObject;
 			cube.AddComponent<rotationCam> ();
 			start.transform.eulerAngles = new Vector3 (0, 45, 0);
 			foreach (var (field, value) in new (string, object)[] { ("cameraCube", cube), ("cameracube2", start), ("heroCube3", Make ("HeroCube", null, 0, 2, -4)),
-				("joystick", joysticks), ("punchbtn", btns.transform.GetChild (0).gameObject), ("kickbtn", btns.transform.GetChild (2).gameObject),
+				("joystick", joysticks), ("punchbtn", punch), ("kickbtn", kick),
 				("Enemy1", Make ("Enemy1", null, 10, 0, 10, "Untagged", false)), ("time", 2f) })
 				fields [field] = value;
 			foreach (string actor in new [] { "Gangster1", "InnocentMurga", "innocentmurga2", "fake5", "fake6" })
 				fields [actor] = Make (actor, null, 8, 0, 12);
-			joysticks.SetActive (false);
-			btns.transform.GetChild (0).gameObject.SetActive (false);
-			btns.transform.GetChild (2).gameObject.SetActive (false);
+			foreach (GameObject control in new [] { joysticks, punch, kick })
+				control.SetActive (false);
 		}
 		foreach (var field in fields)
 			if (levelScript.GetType ().GetField (field.Key) != null)

@@ -21,7 +21,7 @@ public class EnemyAttack3 : MonoBehaviour {
 	/// </summary>
 	public static bool bulletnew;
 
-	public static bool isEnemyStopped;
+	public bool isEnemyStopped;
 	public AudioClip enemyfiresound;
 
 	private float speed = 2.0f;

@@ -22,7 +22,7 @@ public class EnemyAttack7 : MonoBehaviour {
 	/// </summary>
 	public static bool bulletnew;
 
-	public static bool isEnemyStopped;
+	public bool isEnemyStopped;
 	public AudioClip enemyfiresound;
 
 	private float speed = 2.0f;

@@ -22,7 +22,7 @@ public class EnemyAttack8 : MonoBehaviour {
 	/// </summary>
 	public static bool bulletnew;
 
-	public static bool isEnemyStopped;
+	public bool isEnemyStopped;
 	public AudioClip enemyfiresound;
 
 	private float speed = 4.0f;

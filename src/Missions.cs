@@ -11,7 +11,7 @@ public class Missions : MonoBehaviour {
 	string mission1 =string.Empty;
 	string mission2 ="Criminal is Breaking Out his Gang Members";
 	/// <summary>
-	/// Index of the next character, shared by both typing routines.
+	/// Index of the next character, shared by both typing routines and reset by each start.
 	/// </summary>
 	int l;
 	public Text missionTextMesh;
@@ -85,6 +85,8 @@ public class Missions : MonoBehaviour {
 	public void StartMissionMessage(float showtime,string str){
 		StopAllCoroutines ();
 		missionTextMesh.gameObject.SetActive (true);
+		missionTextMesh.text = string.Empty;
+		l = 0;
 		isMissionTyping = false;
 		StartCoroutine (MissionCorutine (showtime,str));
 	}
@@ -95,6 +97,8 @@ public class Missions : MonoBehaviour {
 	/// </summary>
 	public void StartMissionMessage(){
 		missionTextMesh.gameObject.SetActive (true);
+		missionTextMesh.text = string.Empty;
+		l = 0;
 		isMissionTyping = false;
 		StartCoroutine (MissionCorutine2 (mission2));
 	}

@@ -15,6 +15,11 @@ public class destroyOnCollision : MonoBehaviour {
 	public static Vector3 targetPoint;
 	public GameObject effect;
 	public GameObject chunks;
+	/// <summary>
+	/// Each target's hit stage, loaded into its tag's counter in fireController1 on a hit and kept
+	/// again after it.
+	/// </summary>
+	static Dictionary<GameObject, int> stages = new Dictionary<GameObject, int> ();
 
 	// Use this for initialization
 	void Start () {
@@ -32,18 +37,19 @@ public class destroyOnCollision : MonoBehaviour {
 		// can still register further contacts in that window.
 		Destroy(this.gameObject, 0.2f);
 
-		// Each tag uses its own static counter in fireController1, so hits on any boss add to one
-		// shared count rather than to the boss that was struck.
+		// Each tag uses its own static counter in fireController1, which holds the struck target's
+		// own count while the hit is worked out, so hits on one boss do not count for another.
 		if(col.collider.tag=="Boss"){
 			print ("Enemy is fired......!");
 			chunks=Instantiate (effect, transform.position, transform.rotation) as GameObject;
+			stages.TryGetValue (col.gameObject, out fireController1.BossLifeCount);
 			fireController1.BossLifeCount++;
 			if(fireController1.BossLifeCount == 1){
 				
 				// A UnityEngine.Object converts to true while it exists, so this tests for the
-				// child piece; GetChild throws if the index is out of range, so the hierarchy must
-				// hold at least as many pieces as this stage needs.
-				if(col.transform.GetChild(0).transform.GetChild(0).gameObject){
+				// child piece; the child count is checked first, since GetChild throws when the
+				// model has fewer pieces than this stage needs.
+				if(col.transform.GetChild(0).childCount > 0 && col.transform.GetChild(0).transform.GetChild(0).gameObject){
 					// obj and isReacting hand the struck object to fireController1 so it can play
 					// the reaction.
 					fireController1.obj=col.gameObject;
@@ -61,7 +67,7 @@ public class destroyOnCollision : MonoBehaviour {
 			// These checks are separate ifs, not else-ifs, so one hit can pass through several
 			// stages whenever pieces are missing.
 			if(fireController1.BossLifeCount == 2 ){
-				if(col.transform.GetChild(0).transform.GetChild(1).gameObject){
+				if(col.transform.GetChild(0).childCount > 1 && col.transform.GetChild(0).transform.GetChild(1).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -71,7 +77,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.BossLifeCount == 3){
-				if(col.transform.GetChild(0).transform.GetChild(2).gameObject){
+				if(col.transform.GetChild(0).childCount > 2 && col.transform.GetChild(0).transform.GetChild(2).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -81,7 +87,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.BossLifeCount == 4){
-				if(col.transform.GetChild(0).transform.GetChild(3).gameObject){
+				if(col.transform.GetChild(0).childCount > 3 && col.transform.GetChild(0).transform.GetChild(3).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -91,7 +97,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.BossLifeCount == 5){
-				if(col.transform.GetChild(0).transform.GetChild(4).gameObject){
+				if(col.transform.GetChild(0).childCount > 4 && col.transform.GetChild(0).transform.GetChild(4).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -101,7 +107,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.BossLifeCount == 6){
-				if(col.transform.GetChild(0).transform.GetChild(5).gameObject){
+				if(col.transform.GetChild(0).childCount > 5 && col.transform.GetChild(0).transform.GetChild(5).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -111,7 +117,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.BossLifeCount == 7){
-				if(col.transform.GetChild(0).transform.GetChild(6).gameObject){
+				if(col.transform.GetChild(0).childCount > 6 && col.transform.GetChild(0).transform.GetChild(6).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -121,7 +127,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.BossLifeCount == 8){
-				if(col.transform.GetChild(0).transform.GetChild(7).gameObject){
+				if(col.transform.GetChild(0).childCount > 7 && col.transform.GetChild(0).transform.GetChild(7).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -131,7 +137,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.BossLifeCount == 9){
-				if(col.transform.GetChild(0).transform.GetChild(8).gameObject){
+				if(col.transform.GetChild(0).childCount > 8 && col.transform.GetChild(0).transform.GetChild(8).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -141,7 +147,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.BossLifeCount == 10){
-				if(col.transform.GetChild(0).transform.GetChild(9).gameObject){
+				if(col.transform.GetChild(0).childCount > 9 && col.transform.GetChild(0).transform.GetChild(9).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -151,7 +157,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.BossLifeCount == 11){
-				if(col.transform.GetChild(0).transform.GetChild(10).gameObject){
+				if(col.transform.GetChild(0).childCount > 10 && col.transform.GetChild(0).transform.GetChild(10).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -182,21 +188,23 @@ public class destroyOnCollision : MonoBehaviour {
 				// s.
 				foreach (MonoBehaviour cc in components) {
 					cc.enabled = false;
-					StartCoroutine("enemydead", col.gameObject);
+					cc.StartCoroutine(enemydead(col.gameObject));
 				}
 				// The 2 s delay matches the enemydead wait, so the object is removed about when
 				// its animation stops.
 				Destroy(col.gameObject, 2f);
 			}
+			stages [col.gameObject] = fireController1.BossLifeCount;
 		}
 		if(col.collider.tag=="Enemy2"){
 			print ("Enemy is fired......!");
 			chunks=Instantiate (effect, transform.position, transform.rotation) as GameObject;
 			// Enemy2 has eight stage pieces, so the ninth count kills it.
+			stages.TryGetValue (col.gameObject, out fireController1.enemy2LifeCount);
 			fireController1.enemy2LifeCount++;
 
 			if(fireController1.enemy2LifeCount == 1 ){
-				if(col.transform.GetChild(0).transform.GetChild(0).gameObject){
+				if(col.transform.GetChild(0).childCount > 0 && col.transform.GetChild(0).transform.GetChild(0).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -207,7 +215,7 @@ public class destroyOnCollision : MonoBehaviour {
 			}
 
 			if(fireController1.enemy2LifeCount == 2 ){
-				if(col.transform.GetChild(0).transform.GetChild(1).gameObject){
+				if(col.transform.GetChild(0).childCount > 1 && col.transform.GetChild(0).transform.GetChild(1).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -218,7 +226,7 @@ public class destroyOnCollision : MonoBehaviour {
 			}
 			
 			if(fireController1.enemy2LifeCount == 3){
-				if(col.transform.GetChild(0).transform.GetChild(2).gameObject){
+				if(col.transform.GetChild(0).childCount > 2 && col.transform.GetChild(0).transform.GetChild(2).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -229,7 +237,7 @@ public class destroyOnCollision : MonoBehaviour {
 			}
 			
 			if(fireController1.enemy2LifeCount == 4){
-				if(col.transform.GetChild(0).transform.GetChild(3).gameObject){
+				if(col.transform.GetChild(0).childCount > 3 && col.transform.GetChild(0).transform.GetChild(3).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -240,7 +248,7 @@ public class destroyOnCollision : MonoBehaviour {
 			}
 			
 			if(fireController1.enemy2LifeCount == 5){
-				if(col.transform.GetChild(0).transform.GetChild(4).gameObject){
+				if(col.transform.GetChild(0).childCount > 4 && col.transform.GetChild(0).transform.GetChild(4).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -251,7 +259,7 @@ public class destroyOnCollision : MonoBehaviour {
 			}
 
 			if(fireController1.enemy2LifeCount == 6){
-				if(col.transform.GetChild(0).transform.GetChild(5).gameObject){
+				if(col.transform.GetChild(0).childCount > 5 && col.transform.GetChild(0).transform.GetChild(5).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -262,7 +270,7 @@ public class destroyOnCollision : MonoBehaviour {
 			}
 
 			if(fireController1.enemy2LifeCount == 7){
-				if(col.transform.GetChild(0).transform.GetChild(6).gameObject){
+				if(col.transform.GetChild(0).childCount > 6 && col.transform.GetChild(0).transform.GetChild(6).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -272,7 +280,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.enemy2LifeCount == 8){
-				if(col.transform.GetChild(0).transform.GetChild(7).gameObject){
+				if(col.transform.GetChild(0).childCount > 7 && col.transform.GetChild(0).transform.GetChild(7).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -296,20 +304,22 @@ public class destroyOnCollision : MonoBehaviour {
 				col.gameObject.GetComponents(typeof(MonoBehaviour), components);
 				foreach (MonoBehaviour cc in components) {
 					cc.enabled = false;
-					StartCoroutine("enemydead", col.gameObject);
+					cc.StartCoroutine(enemydead(col.gameObject));
 				}
 				// The delay is 2.5 s here, longer than the 2 s enemydead wait.
 				Destroy(col.gameObject, 2.5f);
 			}
+			stages [col.gameObject] = fireController1.enemy2LifeCount;
 		}
 		if(col.collider.tag=="Enemy"){
 			print ("Enemy is fired......!");
 			chunks=Instantiate (effect, transform.position, transform.rotation) as GameObject;
 			// Enemy has five stage pieces, so the sixth count kills it.
+			stages.TryGetValue (col.gameObject, out fireController1.enemyLifeCount);
 			fireController1.enemyLifeCount++;
 			
 			if(fireController1.enemyLifeCount == 1 ){
-				if(col.transform.GetChild(0).transform.GetChild(0).gameObject){
+				if(col.transform.GetChild(0).childCount > 0 && col.transform.GetChild(0).transform.GetChild(0).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -319,7 +329,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.enemyLifeCount == 2 ){
-				if(col.transform.GetChild(0).transform.GetChild(1).gameObject){
+				if(col.transform.GetChild(0).childCount > 1 && col.transform.GetChild(0).transform.GetChild(1).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -329,7 +339,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.enemyLifeCount == 3){
-				if(col.transform.GetChild(0).transform.GetChild(2).gameObject){
+				if(col.transform.GetChild(0).childCount > 2 && col.transform.GetChild(0).transform.GetChild(2).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -339,7 +349,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.enemyLifeCount == 4){
-				if(col.transform.GetChild(0).transform.GetChild(3).gameObject){
+				if(col.transform.GetChild(0).childCount > 3 && col.transform.GetChild(0).transform.GetChild(3).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -349,7 +359,7 @@ public class destroyOnCollision : MonoBehaviour {
 				}
 			}
 			if(fireController1.enemyLifeCount == 5){
-				if(col.transform.GetChild(0).transform.GetChild(4).gameObject){
+				if(col.transform.GetChild(0).childCount > 4 && col.transform.GetChild(0).transform.GetChild(4).gameObject){
 					fireController1.obj=col.gameObject;
 					col.gameObject.GetComponent<Animator>().Play("hit");
 					fireController1.isReacting=true;
@@ -375,14 +385,15 @@ public class destroyOnCollision : MonoBehaviour {
 				col.gameObject.GetComponents(typeof(MonoBehaviour), components);
 				foreach (MonoBehaviour cc in components) {
 					cc.enabled = false;
-					StartCoroutine("enemydead", col.gameObject);
+					cc.StartCoroutine(enemydead(col.gameObject));
 				}
 				Destroy(col.gameObject, 2f);
 			}
+			stages [col.gameObject] = fireController1.enemyLifeCount;
 		}
 	}
 	/// <summary>
-	/// Runs on this projectile, which has already been scheduled for destruction after 0.2 s.
+	/// Runs on the dead target's own scripts, since this projectile is destroyed after 0.2 s.
 	/// </summary>
 	IEnumerator enemydead(GameObject oj){
 		yield return new WaitForSeconds(2f);

@@ -71,19 +71,24 @@ public class enemyDetector : MonoBehaviour {
 			enemyCanAct = false;
 			transform.GetComponent<LookAtTarget2>().enabled = false;
 			enemyLifeCount = 0;
-			StopAllCoroutines ();
+			// Only the enemy's strike and the player's reaction end here; a punch's cool-down and
+			// a death run on.
+			StopCoroutine ("enemyAction");
+			StopCoroutine ("playerReact");
 			DetectEnemyNum.anicontroller = true;
 		}
 
 
 
-		if (enemyCanAct == false && PlayerDetector.distance <= 1.5f) {
+		// The bar falls while a strike winds up, so one strike is under way at a time.
+		if (enemyCanAct == false && PlayerDetector.distance <= 1.5f && !bar2.playerHealth) {
 			// Enemies strike back only in these build indices.
 			if(Application.loadedLevel == 3 || Application.loadedLevel == 8 || Application.loadedLevel == 13){
 			StartCoroutine ("enemyAction");
 		    }
 		} else if (enemyCanAct == true) {
 			StopCoroutine("enemyAction");
+			bar2.playerHealth = false;
 		}
 		// enemyTag must be from 1 to Enemies.Length or the index throws; an empty array always
 		// throws.
@@ -91,14 +96,14 @@ public class enemyDetector : MonoBehaviour {
 			// The first punch hides piece 1 and the second hides piece 2; the third count kills. A
 			// missing piece moves the count straight on to the next stage.
 			if(enemyLifeCount == 1){
-				if(Enemies [DetectEnemyNum.enemyTag - 1].transform.GetChild(0).transform.GetChild(1).gameObject){
+				if(Enemies [DetectEnemyNum.enemyTag - 1].transform.GetChild(0).childCount > 1 && Enemies [DetectEnemyNum.enemyTag - 1].transform.GetChild(0).transform.GetChild(1).gameObject){
 					Enemies [DetectEnemyNum.enemyTag - 1].transform.GetChild(0).transform.GetChild(1).gameObject.SetActive(false);
 				}else{
 					enemyLifeCount = 2;
 				}
 			}
 			if(enemyLifeCount == 2){
-				if(Enemies [DetectEnemyNum.enemyTag - 1].transform.GetChild(0).transform.GetChild(2).gameObject){
+				if(Enemies [DetectEnemyNum.enemyTag - 1].transform.GetChild(0).childCount > 2 && Enemies [DetectEnemyNum.enemyTag - 1].transform.GetChild(0).transform.GetChild(2).gameObject){
 					Enemies [DetectEnemyNum.enemyTag - 1].transform.GetChild(0).transform.GetChild(2).gameObject.SetActive(false);
 				}else{
 					enemyLifeCount = 3;
@@ -198,6 +203,8 @@ public class enemyDetector : MonoBehaviour {
 		yield return new WaitForSeconds(2f);
 		Destroy(Enemies[DetectEnemyNum.enemyTag - 1].gameObject);
 		bar2.playerHealth = false;
+		// The punch comes back once the dead enemy is gone, since its enemyReact was stopped.
+		canPunch = true;
 	}
 	
 	IEnumerator delay() {

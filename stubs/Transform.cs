@@ -50,6 +50,8 @@ namespace UnityEngine
 		public Vector3 right => Rotate (eulerAngles, new Vector3 (1, 0, 0));
 		public Vector3 up => Rotate (eulerAngles, Vector3.up);
 
+		public int childCount => children.Count;
+
 		public Transform GetChild (int index)
 		{
 			return children [index];

@@ -154,6 +154,9 @@ public class JobTests
 		Wait (8);
 		Assert.Equal (brief, L.missionText.text);
 		Assert.True (L.camera.GetComponent<Missions> ().isMissionTyping);
+		L.camera.GetComponent<Missions> ().StartMissionMessage ();
+		Wait (4.5f);
+		Assert.Equal ("Criminal is Breaking Out his Gang Members", L.missionText.text);
 
 		Load (2);
 		Wait (0.2f);
@@ -428,6 +431,7 @@ public class JobTests
 		Load (4);
 		Object.Destroy (L.gunman);
 		GameObject gunman = L.Gunman (type, 24);
+		L.Gunman (type, 60);
 		Program.Step ();
 		Assert.Equal (1, Count ("EnemyMissile"));
 		Assert.False (gunman.GetComponent<charterscript3> ().enabled);
@@ -480,10 +484,12 @@ public class JobTests
 		Assert.False (body.gameObject.activeSelf);
 		Assert.Equal ("Done", L.thug.tag);
 		Assert.Equal (1, enemyDetector.enemyCounter);
+		L.hero.transform.position = Vector3.zero;
 		Wait (0.1f);
 		Assert.True (L.thug.GetComponent<Animation> ().IsPlaying ("death"));
 		Wait (2);
 		Assert.True (L.thug == null);
+		Assert.True (enemyDetector.canPunch);
 	}
 
 	[Fact]
@@ -496,8 +502,13 @@ public class JobTests
 		Assert.True (bar.fillAmount < 1);
 		Wait (0.6f);
 		Assert.True (L.thug.GetComponent<Animation> ().IsPlaying ("attack1"));
+		Assert.Single (L.detector.GetComponent<AudioSource> ().played);
 		Wait (0.3f);
 		Assert.True (L.hero.GetComponent<Animation> ().IsPlaying ("hit"));
+		Do ("wait 2.1", "btn_Punch");
+		Assert.False (bar2.playerHealth);
+		Wait (3.3f);
+		Assert.True (L.thug.GetComponent<Animation> ().IsPlaying ("attack1"));
 	}
 
 	[Theory]

@@ -60,12 +60,15 @@ public class RuleTests
 	public void EachEnemyKindTakesAShotAPieceAndOneMore (string tag, int pieces, float removal)
 	{
 		Load (4);
+		GameObject other = Zombie (2, 3, true);
+		other.tag = tag;
 		GameObject target = Zombie (0, 3, true);
 		target.tag = tag;
 		Transform stages = target.transform.GetChild (0);
 		for (int i = 5; i < pieces; i++)
 			Object.Instantiate (stages.GetChild (0).gameObject, stages.position, Quaternion.identity).transform.parent = stages;
 		GameObject missile = L.gun.GetComponent<fireController1> ().Missile;
+		Object.Instantiate (missile, Vector3.zero, Quaternion.identity).SendMessage ("OnCollisionEnter", new Collision (other.GetComponent<Collider> ()));
 		for (int i = 0; i < pieces; i++)
 			Object.Instantiate (missile, Vector3.zero, Quaternion.identity).SendMessage ("OnCollisionEnter", new Collision (target.GetComponent<Collider> ()));
 		Assert.All (target.GetComponentsInChildren<MeshRenderer> (), piece => Assert.Equal ("Spent", piece.material.name));
@@ -91,6 +94,10 @@ public class RuleTests
 		Object.Instantiate (missile, Vector3.zero, Quaternion.identity).SendMessage ("OnCollisionEnter", new Collision (zombie.GetComponent<Collider> ()));
 		Assert.Equal (3, fireController1.enemyLifeCount);
 		Assert.Equal ("Spent", stages.GetChild (2).GetComponent<MeshRenderer> ().material.name);
+		Object.Destroy (stages.GetChild (4).gameObject);
+		Program.Step ();
+		Object.Instantiate (missile, Vector3.zero, Quaternion.identity).SendMessage ("OnCollisionEnter", new Collision (zombie.GetComponent<Collider> ()));
+		Assert.Equal (1, HeroController.KilledEnemyCount);
 	}
 
 	[Fact]
@@ -111,6 +118,13 @@ public class RuleTests
 		L.hero.transform.position = Vector3.zero;
 		Program.Step ();
 		Assert.Equal (0, enemyDetector.enemyLifeCount);
+		Wait (2.2f);
+		Assert.True (enemyDetector.canPunch);
+
+		Load (4);
+		Object.Destroy (L.thug.transform.GetChild (0).GetChild (2).gameObject);
+		Do ("touch thug", "btn_Punch", "wait 2.2", "btn_Punch");
+		Assert.Equal ("Done", L.thug.tag);
 	}
 
 	[Fact]

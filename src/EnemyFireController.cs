@@ -48,9 +48,9 @@ public class EnemyFireController : MonoBehaviour {
 		if (isBulletFired) {
 		
 
-			chunks2 = Instantiate (effect2, bulletPos.transform.position, bulletPos.transform.rotation) as GameObject;
+			chunks2 = Instantiate (effect2, bulletPos.transform.position, bulletPos.transform.rotation);
 
-			bullet = Instantiate(Missile, bulletPos.position, bulletPos.rotation) as GameObject;
+			bullet = Instantiate(Missile, bulletPos.position, bulletPos.rotation);
 
 			
 
@@ -87,7 +87,7 @@ public class EnemyFireController : MonoBehaviour {
 
 			 // Repeated hits keep subtracting, and no lower bound is applied here.
 			 TimeController.playerMinHealt -= 0.02f;
-			 chunks = Instantiate (effect, transform.position, transform.rotation) as GameObject;
+			 chunks = Instantiate (effect, transform.position, transform.rotation);
 		
 		}
 	}

@@ -41,7 +41,7 @@ public class destroyOnCollision : MonoBehaviour {
 		// own count while the hit is worked out, so hits on one boss do not count for another.
 		if(col.collider.tag=="Boss"){
 			print ("Enemy is fired......!");
-			chunks=Instantiate (effect, transform.position, transform.rotation) as GameObject;
+			chunks=Instantiate (effect, transform.position, transform.rotation);
 			stages.TryGetValue (col.gameObject, out fireController1.BossLifeCount);
 			fireController1.BossLifeCount++;
 			if(fireController1.BossLifeCount == 1){
@@ -198,7 +198,7 @@ public class destroyOnCollision : MonoBehaviour {
 		}
 		if(col.collider.tag=="Enemy2"){
 			print ("Enemy is fired......!");
-			chunks=Instantiate (effect, transform.position, transform.rotation) as GameObject;
+			chunks=Instantiate (effect, transform.position, transform.rotation);
 			// Enemy2 has eight stage pieces, so the ninth count kills it.
 			stages.TryGetValue (col.gameObject, out fireController1.enemy2LifeCount);
 			fireController1.enemy2LifeCount++;
@@ -313,7 +313,7 @@ public class destroyOnCollision : MonoBehaviour {
 		}
 		if(col.collider.tag=="Enemy"){
 			print ("Enemy is fired......!");
-			chunks=Instantiate (effect, transform.position, transform.rotation) as GameObject;
+			chunks=Instantiate (effect, transform.position, transform.rotation);
 			// Enemy has five stage pieces, so the sixth count kills it.
 			stages.TryGetValue (col.gameObject, out fireController1.enemyLifeCount);
 			fireController1.enemyLifeCount++;

@@ -64,10 +64,10 @@ public class fireController1 : MonoBehaviour {
 
 		if (isBulletFired) {
 
-			chunks2 = Instantiate (effect2, transform.position, transform.rotation) as GameObject;
+			chunks2 = Instantiate (effect2, transform.position, transform.rotation);
 				GetComponent<AudioSource>().PlayOneShot(shotSound);
 
-			bullet = Instantiate(Missile, bulletPos.position, bulletPos.rotation) as GameObject;
+			bullet = Instantiate(Missile, bulletPos.position, bulletPos.rotation);
 
 			// Cleared after one spawn, so a single request yields one muzzle effect, one sound and
 			// one missile.

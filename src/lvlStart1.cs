@@ -149,7 +149,7 @@ public class lvlStart1 : MonoBehaviour
 
 
         GameObject houseblast;
-        houseblast = (GameObject)Instantiate(blastparticles, newposition.transform.position, newposition.transform.rotation);
+        houseblast = Instantiate(blastparticles, newposition.transform.position, newposition.transform.rotation);
         // The blast instance is destroyed after 0.5 s, so its particles must finish within that
         // time.
         Destroy(houseblast, 0.5f);

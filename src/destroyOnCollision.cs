@@ -180,7 +180,6 @@ public class destroyOnCollision : MonoBehaviour {
 				col.gameObject.GetComponent<BoxCollider>().enabled=false;
 				col.gameObject.GetComponent<Animator>().Play("walk");
 				col.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled=false;
-				Animator animator = col.gameObject.GetComponent<Animator>();
 				List<Component> components = new List<Component> ();
 				col.gameObject.GetComponents(typeof(MonoBehaviour), components);
 				// Every MonoBehaviour on the target, including the MapMarker, is disabled. A
@@ -299,7 +298,6 @@ public class destroyOnCollision : MonoBehaviour {
 				col.gameObject.GetComponent<BoxCollider>().enabled=false;
 				col.gameObject.GetComponent<Animator>().Play("walk");
 				col.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled=false;
-				Animator animator = col.gameObject.GetComponent<Animator>();
 				List<Component> components = new List<Component> ();
 				col.gameObject.GetComponents(typeof(MonoBehaviour), components);
 				foreach (MonoBehaviour cc in components) {
@@ -380,7 +378,6 @@ public class destroyOnCollision : MonoBehaviour {
 				// the order used for the other two tags.
 				col.gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled=false;
 				col.gameObject.GetComponent<Animator>().Play("walk");
-				Animator animator = col.gameObject.GetComponent<Animator>();
 				List<Component> components = new List<Component> ();
 				col.gameObject.GetComponents(typeof(MonoBehaviour), components);
 				foreach (MonoBehaviour cc in components) {

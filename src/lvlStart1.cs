@@ -148,8 +148,7 @@ public class lvlStart1 : MonoBehaviour
         map.transform.GetChild(0).GetChild(1).GetComponent<Image>().enabled = false;
 
 
-        GameObject houseblast;
-        houseblast = Instantiate(blastparticles, newposition.transform.position, newposition.transform.rotation);
+        GameObject houseblast = Instantiate(blastparticles, newposition.transform.position, newposition.transform.rotation);
         // The blast instance is destroyed after 0.5 s, so its particles must finish within that
         // time.
         Destroy(houseblast, 0.5f);

@@ -120,8 +120,7 @@ public class lvlStart2 : MonoBehaviour
 		map.transform.GetChild (0).GetChild (0).GetComponent<Image> ().enabled = false;
 		map.transform.GetChild (0).GetChild (0).GetChild (1).GetComponent<Image> ().enabled = false;
 		map.transform.GetChild (0).GetChild (1).GetComponent<Image> ().enabled = false;
-		GameObject houseblast;
-		houseblast = GameObject.Instantiate (blastparticles, newposition.transform.position, newposition.transform.rotation);
+		GameObject houseblast = GameObject.Instantiate (blastparticles, newposition.transform.position, newposition.transform.rotation);
 		// The blast clone removes itself 0.5 s after spawning.
 		Destroy (houseblast, 0.5f);
 		newposition.AddComponent<Rigidbody> ();

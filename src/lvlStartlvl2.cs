@@ -54,8 +54,6 @@ public class lvlStartlvl2 : MonoBehaviour
     {
         float step = speed * Time.deltaTime;
 
-        float step2 = speed * Time.deltaTime;
-
         if (cameramove == true)
         {
             if (!particles)

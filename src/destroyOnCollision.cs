@@ -392,14 +392,14 @@ public class destroyOnCollision : MonoBehaviour {
 	/// <summary>
 	/// Runs on the dead target's own scripts, since this projectile is destroyed after 0.2 s.
 	/// </summary>
-	IEnumerator enemydead(GameObject oj){
+	IEnumerator enemydead(GameObject enemy){
 		yield return new WaitForSeconds(2f);
-		oj.GetComponent<Animator>().enabled=false;
+		enemy.GetComponent<Animator>().enabled=false;
 	}
-	IEnumerator enemydie(GameObject oj){
+	IEnumerator enemydie(GameObject enemy){
 		
 		yield return new WaitForSeconds(1.5f);
-		Destroy(oj);
+		Destroy(enemy);
 	}
 	
 	/// <summary>

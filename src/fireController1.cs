@@ -88,10 +88,10 @@ public class fireController1 : MonoBehaviour {
 	/// <summary>
 	/// The 1.5 s delay lets death effects play before the object is removed.
 	/// </summary>
-	IEnumerator enemydie(GameObject oj)
+	IEnumerator enemydie(GameObject enemy)
 	{
 		yield return new WaitForSeconds (1.5f);
-		Destroy(oj);
+		Destroy(enemy);
 	}
 
 	IEnumerator firestart()

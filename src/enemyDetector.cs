@@ -64,8 +64,8 @@ public class enemyDetector : MonoBehaviour {
 
 
 
-		// At 1.5 or more the exchange resets; note that exactly 1.5 also meets the condition at
-		// 457.
+		// At 1.5 or more the exchange resets; note that exactly 1.5 also meets the strike
+		// condition below.
 		if (PlayerDetector.distance >= 1.5f) {
 			bar2.playerHealth = false;
 			enemyCanAct = false;
